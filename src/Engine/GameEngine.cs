@@ -1,0 +1,37 @@
+using System;
+using System.Windows.Media.Animation;
+using System.Windows.Media;
+using System.Windows;
+
+namespace WelsaLia.Engine
+{
+    public static class GameEngine
+    {
+        /// <summary>
+        /// Returns true when Chance is at least a roll from 1 to 99, so 0 never hits and 99 or more
+        /// always hits; Chance 50 hits on rolls 1 to 50.
+        /// </summary>
+        public static bool RND(byte Chance)
+        {
+            Random R_ = new Random();
+            return Chance >= R_.Next(1, 100);
+        }
+        public static double CalcDamage(Weapon weapon)
+        {
+            // A critical hit doubles the weapon damage, so Damage 12 gives 24.
+            return RND(weapon.CriticalChance) ? weapon.Damage * 2 : weapon.Damage;
+        }
+        public static void PlaySound(string Sound)
+        {
+            // Nothing is opened or played while sound is disabled in the config.
+            if (!CurrentGame.Cfg.IsSoundEnabled) return;
+           
+            MediaPlayer Player = new MediaPlayer();
+           
+            Player.Open(new Uri(Sound));
+            Player.Volume = CurrentGame.Cfg.SoundVolume;
+            Player.Play();
+           
+        }
+    }
+}
