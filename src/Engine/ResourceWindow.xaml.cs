@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 
 using WelsaLia.Engine.Locations;
-using WelsaLia.Constants;
 
 namespace WelsaLia.Engine
 {
