@@ -24,6 +24,8 @@ namespace WelsaLia
         {
             Location selected = Map.SelectedItem as Location;
             if (selected == null) return;
+            // A location above the hero's level stays shut.
+            if (!selected.CanOpen) { Map.UnselectAll(); return; }
             // The menu hides instead of closing so the player and its autosave state outlive the
             // location window.
             selected.Open();

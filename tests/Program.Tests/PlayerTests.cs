@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 using WelsaLia.Engine;
@@ -20,6 +21,17 @@ namespace Program.Tests
             Assert.Equal(hero.Ammunition.Single().Count, loaded.Ammunition.Single().Count);
             Assert.Equal(new[] { 900001, 900002, 900003 }, loaded.Resources.Select(r => r.ID));
             Assert.Equal(new[] { 100003, 100004 }, loaded.Tools.Select(t => t.ID));
+        }
+
+        [Fact]
+        public void DeletedHeroIsNoLongerListed()
+        {
+            Player hero = NewHero("Bob", GameClasses.Warrior);
+            Assert.Contains(Directory.GetFiles(Player.Dir, "*.player"), f => Path.GetFileName(f) == "Bob.player");
+
+            hero.DeleteFile();
+
+            Assert.DoesNotContain(Directory.GetFiles(Player.Dir, "*.player"), f => Path.GetFileName(f) == "Bob.player");
         }
     }
 }
