@@ -19,6 +19,7 @@ namespace WelsaLia.Engine
                 Price=temp.Price;
                 _icon=temp._icon;
                 WeaponsID=temp.WeaponsID;
+                Damage=temp.Damage;
             }
         }
         [XmlIgnore]

@@ -141,7 +141,7 @@ namespace WelsaLia.Engine.Battles
             }
         }
         [XmlIgnore]
-        public ObservableCollection<PotionEffect> Effects { get; set; }
+        public ObservableCollection<PotionEffect> Effects { get; set; } = new ObservableCollection<PotionEffect>();
         [XmlAttribute]
         public byte BadChance { get; set; }
         [XmlAttribute]

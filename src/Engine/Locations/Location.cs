@@ -225,6 +225,8 @@ namespace WelsaLia.Engine.Locations
         {
             Location selectedLocation = Map.SelectedItem as Location;
             if (selectedLocation == null) return;
+            // A location above the hero's level stays shut.
+            if (!selectedLocation.CanOpen) { Map.UnselectAll(); return; }
             // Subscribes on every selection, so a location chosen again invokes the handler once
             // per earlier choice.
             selectedLocation.Closed += new EventHandler(OnLocationClosed);

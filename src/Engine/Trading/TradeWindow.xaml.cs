@@ -68,9 +68,7 @@ namespace WelsaLia.Engine.Trading
                     MessageBoxButton.OK,
                     MessageBoxImage.Warning
                     );
-                // The retry's result is discarded, and execution falls through to parse the first
-                // input again.
-                CountDlg(title);
+                return CountDlg(title);
             }
             return int.Parse(dlg.Result);
         }
