@@ -92,8 +92,8 @@ namespace WelsaLia.Engine
                 while (_xp >= XPToNextLevel)
                     checked
                     {
-                        Level++;
                         _xp -= XPToNextLevel;
+                        Level++;
                     }
 
                 // XP never rests at zero or below; a value of 0 or less is stored as 1, matching
