@@ -19,6 +19,7 @@ namespace Program.Tests
             Assert.Equal(GameClasses.Shooter, loaded.PlayerClass);
             Assert.Equal(300001, loaded.Weapons.Single().ID);
             Assert.Equal(hero.Ammunition.Single().Count, loaded.Ammunition.Single().Count);
+            Assert.Equal(0.5, loaded.Ammunition.Single().Damage);
             Assert.Equal(new[] { 900001, 900002, 900003 }, loaded.Resources.Select(r => r.ID));
             Assert.Equal(new[] { 100003, 100004 }, loaded.Tools.Select(t => t.ID));
         }
