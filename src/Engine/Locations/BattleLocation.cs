@@ -226,6 +226,9 @@ namespace WelsaLia.Engine.Locations
 
 		void OnEnemieDied(object sender, EventArgs e)
 		{
+			// The dead enemy lets go of this handler, so an enemy drawn twice in a level holds it
+			// once.
+			((Enemie)sender).Died -= OnEnemieDied;
 			if (CurrentEnemie == null) return;
 			// Repeat boss kills after completion give half the bonus XP.
 			if ((isBossBattle) && isCompleted)
