@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using System.Windows.Threading;
 using Xunit;
 using WelsaLia.Engine;
 using WelsaLia.Engine.Battles;
@@ -90,6 +92,26 @@ namespace Program.Tests
 
             Assert.IsType<VenomEffect>(fighter.Effects.Single());
             Assert.Equal(fighter.MaxHP - snake.Damage, fighter.HP);
+        }
+
+        [Fact]
+        public void EnemieDrawnAgainGainsEnergyAtOneRate()
+        {
+            // The same enemy met again in a level is initialised again, as OnEnemieDied does.
+            Enemie again = ReadEnemie(500000);
+            again.Init();
+            Enemie once = ReadEnemie(500000);
+            again.Interval = once.Interval = double.MaxValue;
+            DispatcherFrame frame = new DispatcherFrame();
+            once.PropertyChanged += (sender, e) => { if (once.Energy >= 2000) frame.Continue = false; };
+            DispatcherTimer guard = new DispatcherTimer { Interval = TimeSpan.FromSeconds(30) };
+            guard.Tick += (sender, e) => frame.Continue = false;
+            guard.Start();
+
+            Dispatcher.PushFrame(frame);
+
+            Assert.Equal(2000, once.Energy);
+            Assert.InRange(again.Energy / once.Energy, 0.8, 1.2);
         }
 
         [Fact]

@@ -249,10 +249,13 @@ namespace WelsaLia.Engine.Battles
         public abstract void Init();
         /// <summary>
         /// HP and mana regenerate each second; energy gains 250 every 250 ms, so Interval reads as
-        /// milliseconds of wait.
+        /// milliseconds of wait. The timers of an earlier Init are stopped first.
         /// </summary>
         protected void BeginRegeneration()
         {
+            if (timer != null) timer.Stop();
+            if (waitTimer != null) waitTimer.Stop();
+
             timer = new DispatcherTimer();
             timer.Interval = new TimeSpan(0, 0, 1);
             timer.Tick += Regenerate;
