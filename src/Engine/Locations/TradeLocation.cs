@@ -72,15 +72,16 @@ namespace WelsaLia.Engine.Locations
 
         public TradeLocation()
         {
-            // Every instance, including each one the XmlSerializer creates, subscribes to the
-            // current player's changes, so a player must exist before locations load.
-            CurrentGame.player.PropertyChanged += new PropertyChangedEventHandler(OnPlayerPropertyChanged);
+            // Instances are loaded once per run, so the player's changes are followed from Open,
+            // where the hero current at that moment is known.
         }
 
         #region Open
 
         public override void Open()
         {
+            CurrentGame.player.PropertyChanged -= new PropertyChangedEventHandler(OnPlayerPropertyChanged);
+            CurrentGame.player.PropertyChanged += new PropertyChangedEventHandler(OnPlayerPropertyChanged);
             TradeWindow Win = new TradeWindow(this);
             Win.Show();
         }        
