@@ -7,14 +7,16 @@ namespace WelsaLia.Engine
 {
     public static class GameEngine
     {
+        // One generator for every roll: time-seeded generators made in the same instant return the
+        // same numbers.
+        public static readonly Random Generator = new Random();
         /// <summary>
         /// Returns true when Chance is at least a roll from 1 to 99, so 0 never hits and 99 or more
         /// always hits; Chance 50 hits on rolls 1 to 50.
         /// </summary>
         public static bool RND(byte Chance)
         {
-            Random R_ = new Random();
-            return Chance >= R_.Next(1, 100);
+            return Chance >= Generator.Next(1, 100);
         }
         public static double CalcDamage(Weapon weapon)
         {

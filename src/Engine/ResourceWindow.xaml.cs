@@ -94,7 +94,7 @@ namespace WelsaLia.Engine
 
                     // MaxCount is inclusive: Next's upper bound is exclusive, so MinCount 2 and
                     // MaxCount 4 yield 2, 3 or 4.
-                    int count = (new Random()).Next(conf.MinCount, conf.MaxCount + 1);
+                    int count = GameEngine.Generator.Next(conf.MinCount, conf.MaxCount + 1);
                     var resource = (Resource)GameItem.GetFromID(conf.ID, count);
                     // XP scales with the gathered count: 3 items at BonusXP 5 add 15.
                     resLocation.Current.XP += (count * conf.BonusXP);
