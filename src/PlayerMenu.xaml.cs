@@ -37,6 +37,7 @@ namespace WelsaLia
         //When we are on subwindow and close it (without logout)
         private void OnLocationClosed(object sender, EventArgs e)
         {
+            ((Location)sender).Closed -= new EventHandler(OnLocationClosed);
             if (!IsClosed) Show();
         }
         //Logout, saving the player if autosave is enabled

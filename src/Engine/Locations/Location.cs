@@ -227,8 +227,8 @@ namespace WelsaLia.Engine.Locations
             if (selectedLocation == null) return;
             // A location above the hero's level stays shut.
             if (!selectedLocation.CanOpen) { Map.UnselectAll(); return; }
-            // Subscribes on every selection, so a location chosen again invokes the handler once
-            // per earlier choice.
+            // Subscribes on every selection; OnLocationClosed unsubscribes, so the handler runs once
+            // per visit.
             selectedLocation.Closed += new EventHandler(OnLocationClosed);
             Hide();
             // Clearing the selection lets the same item raise SelectionChanged when picked again.
@@ -238,6 +238,7 @@ namespace WelsaLia.Engine.Locations
 
         void OnLocationClosed(object sender, EventArgs e)
         {
+            ((Location)sender).Closed -= new EventHandler(OnLocationClosed);
             // Once this window is closing, a sub-location closing must not show it again.
             if (!IsClosed)
             {
