@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using WelsaLia.Engine.Battles;
 
 namespace WelsaLia.Engine
 {
@@ -62,16 +63,16 @@ namespace WelsaLia.Engine
             EffectID = effectID; 
         }
 
-        public void Activate()
+        public void Activate(BattleObject Target)
         {
             PotionEffect effect = PotionEffect.GetFromID(EffectID);
 
             // Nothing happens when none are held; Count drops by one only when the effect goes
             // ahead.
-            if (Count <= 0 || effect.CanActivate()) return;
+            if (Count <= 0 || !effect.CanActivate()) return;
             Count--;
 
-            effect.Activate(null, Duration, Power);
+            effect.Activate(Target, Duration, Power);
         }
     }
 }

@@ -83,13 +83,16 @@ namespace WelsaLia.Engine
 
         /// <summary>
         /// Removing before adding keeps at most one effect per ID on the target, since equality is
-        /// by ID; the re-added instance replaces an active one of the same kind.
+        /// by ID; the re-added instance replaces an active one of the same kind, which is
+        /// deactivated first so its timer stops.
         /// </summary>
         public void Activate(BattleObject Target, double Duration, double Power)
         {
             if (!CanActivate()) return; // Запретить активировать, например, чтобы не было два одинаковых эффекта
             
             
+            int active = Target.Effects.IndexOf(this);
+            if (active >= 0) Target.Effects[active].Deactivate();
             Target.Effects.Remove(this);
             Target.Effects.Add(this);
 

@@ -137,5 +137,35 @@ namespace Program.Tests
             // 10 XP, and 1 more when the leather drops.
             Assert.InRange(hero.XP, xp + 10, xp + 11);
         }
+
+        [Fact]
+        public void PotionAppliesItsEffectAndIsSpent()
+        {
+            Enemie target = new Enemie { MaxHP = 10, HP = 10 };
+            Potion potion = new Potion(600000, 10, false, 5000, 1, 200000) { Count = 2 };
+
+            potion.Activate(target);
+
+            Assert.Equal(1, potion.Count);
+            Assert.IsType<RegenerationEffect>(target.Effects.Single());
+        }
+
+        [Fact]
+        public void VenomAppliedAgainReplacesTheActiveOne()
+        {
+            Enemie target = new Enemie { MaxHP = 10, HP = 10 };
+            new VenomEffect().Activate(target, 1000, 1);
+            VenomEffect again = new VenomEffect();
+            again.Activate(target, 5000, 1);
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer stop = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(1500) };
+            stop.Tick += (sender, e) => frame.Continue = false;
+            stop.Start();
+
+            Dispatcher.PushFrame(frame);
+
+            Assert.Same(again, target.Effects.Single());
+            Assert.Equal(9, target.HP);
+        }
     }
 }
