@@ -176,9 +176,10 @@ namespace WelsaLia.Engine
         {
             get
             {
-                // Profiles live under the "programFiles" folder; both the base folder and its
-                // Players subfolder are created on first access.
-                string dir = System.Environment.GetEnvironmentVariable("programFiles") + @"\WelsaLia\";
+                // Profiles live under the user's "APPDATA" folder, which a user without
+                // administrator rights can write; both the base folder and its Players subfolder
+                // are created on first access.
+                string dir = System.Environment.GetEnvironmentVariable("APPDATA") + @"\WelsaLia\";
 
                 if (!Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
@@ -441,15 +442,17 @@ namespace WelsaLia.Engine
             _lastPlayedDate = DateTime.Now;
             try
             {
-                // Truncates the old file first, because OpenOrCreate writes over it without
-                // shortening, and a shorter save would leave old ciphertext at the end.
+                // Written to a temporary file, which replaces the old save only once it is whole, so
+                // a failed save leaves the old one as it was. The temporary file is truncated first,
+                // because OpenOrCreate writes over it without shortening.
+                string temp = fileName + ".tmp";
                 File.WriteAllText(
-                     fileName,
+                     temp,
                      String.Empty);
 
                 using (RijndaelManaged rm = GetKey())
                 {
-                    using (FileStream stream = new FileStream(fileName, FileMode.OpenOrCreate))
+                    using (FileStream stream = new FileStream(temp, FileMode.OpenOrCreate))
                     {
                         using (CryptoStream decryptor = new CryptoStream(stream,
                                 rm.CreateEncryptor(), CryptoStreamMode.Write))
@@ -459,6 +462,8 @@ namespace WelsaLia.Engine
                         }
                     }
                 }
+                if (File.Exists(fileName)) File.Replace(temp, fileName, null);
+                else File.Move(temp, fileName);
             }
             catch (Exception) { }
         }

@@ -17,7 +17,7 @@ namespace Program.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "WelsaLiaTests" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("programFiles", dir);
+            Environment.SetEnvironmentVariable("APPDATA", dir);
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             File.Delete("Config.cfg");
             CurrentGame.LoadCfg();
