@@ -30,8 +30,11 @@ namespace WelsaLia.Engine
            
             MediaPlayer Player = new MediaPlayer();
            
+            // Closed when the sound ends, so its media is released.
+            Player.MediaEnded += (sender, e) => Player.Close();
             Player.Open(new Uri(Sound));
-            Player.Volume = CurrentGame.Cfg.SoundVolume;
+            // The settings keep the volume from 0 to 100; a MediaPlayer takes 0 to 1.
+            Player.Volume = CurrentGame.Cfg.SoundVolume / 100;
             Player.Play();
            
         }
