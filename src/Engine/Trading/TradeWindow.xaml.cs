@@ -82,8 +82,9 @@ namespace WelsaLia.Engine.Trading
             try
             {
                 int count = CountDlg(Translator.PhraseFromID(44).Text);
-                // -1 means the dialog was cancelled, so nothing is bought and no message is shown.
-                if (count == -1) return;
+                // -1 means the dialog was cancelled, and a count of 0 buys nothing, so no message is
+                // shown; buying 0 would make a zero-count item that removes the hero's own stack.
+                if (count <= 0) return;
                 Goods goods = (Goods)GoodsList.SelectedItem;
                 goods.Buy(count);
                 string resultMessage = Translator.PhraseFromID(42).Format(
