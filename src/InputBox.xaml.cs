@@ -35,7 +35,7 @@ namespace WelsaLia
             }
             else MessageBox.Show("Правильно введіть данні!","Попередження",MessageBoxButton.OK,MessageBoxImage.Exclamation);
         }
-        private void Canсel(object sender,RoutedEventArgs e)
+        private void Cancel(object sender,RoutedEventArgs e)
         {
             DialogResult=false;
             Close();

@@ -26,7 +26,7 @@ namespace WelsaLia
                 Close();
             }
         }
-        private void Canсel(object sender,RoutedEventArgs e)
+        private void Cancel(object sender,RoutedEventArgs e)
         {
             DialogResult=false;
             Close();
