@@ -47,8 +47,8 @@ namespace WelsaLia
         private void TxtBox_PreviewTextInput(object sender,TextCompositionEventArgs e) { e.Handled=!reg.IsMatch(e.Text); }
         private void Window_KeyDown(object sender,KeyEventArgs e)
         {
-            // Sender and event args are unused by OK, so a dummy sender and null are passed.
-            if(e.Key==Key.Return) OK(14,null);
+            // Sender and event args are unused by OK, so this window and null are passed.
+            if(e.Key==Key.Return) OK(this,null);
             if(e.Key==Key.Escape) Close();
         }
     }

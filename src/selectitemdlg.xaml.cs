@@ -34,7 +34,7 @@ namespace WelsaLia
         private void Window_KeyDown(object sender,KeyEventArgs e)
         {
             // Escape closes without setting DialogResult, so ShowDialog returns false.
-            if(e.Key==Key.Return) OK(14,null);
+            if(e.Key==Key.Return) OK(this,null);
             if(e.Key==Key.Escape) Close();
         }
     }
