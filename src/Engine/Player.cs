@@ -454,11 +454,11 @@ namespace WelsaLia.Engine
                 {
                     using (FileStream stream = new FileStream(temp, FileMode.OpenOrCreate))
                     {
-                        using (CryptoStream decryptor = new CryptoStream(stream,
+                        using (CryptoStream encryptor = new CryptoStream(stream,
                                 rm.CreateEncryptor(), CryptoStreamMode.Write))
                         {
                             XmlSerializer serializer = new XmlSerializer(typeof(Player));
-                            serializer.Serialize(decryptor, this);
+                            serializer.Serialize(encryptor, this);
                         }
                     }
                 }
