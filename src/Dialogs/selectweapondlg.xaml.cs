@@ -8,8 +8,8 @@ namespace WelsaLia.Dialogs
     public sealed partial class SelectWeaponDlg:Window
     {
         private Weapon[] PlayerWeapons;
-        private Weapon g;
-        public Weapon Result { get { return g; } private set { g=value; } }
+        private Weapon result;
+        public Weapon Result { get { return result; } private set { result=value; } }
         public static RoutedCommand OK=new RoutedCommand();
         public static RoutedCommand Cancel=new RoutedCommand();
         public SelectWeaponDlg()
