@@ -34,7 +34,7 @@ namespace WelsaLia.Engine.Locations
         #endregion
 
         [XmlIgnore]
-        public List<Goods> UnGoods
+        public List<Goods> UnlockedGoods
         {
             get
             {
