@@ -61,7 +61,6 @@ namespace WelsaLia.Engine.Battles
             Interval = CurrentWeapon.Interval;
             ManaCount = CurrentWeapon.ManaCount;
             GameClass = CurrentWeapon.WeaponClass;
-            ManaCount = CurrentWeapon.ManaCount;
             RequiredAmmoCount = CurrentWeapon.AmmoCount;
             // A weapon matching the player's class gets double critical chance, e.g. 10 becomes
             // 20.
