@@ -70,7 +70,7 @@ namespace WelsaLia.Engine.Trading
                     );
                 return CountDlg(title);
             }
-            return int.Parse(dlg.Result);
+            return count;
         }
         private void SayPhrase(object sender, RoutedEventArgs e)
         {
