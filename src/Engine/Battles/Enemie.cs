@@ -100,7 +100,7 @@ namespace WelsaLia.Engine.Battles
         {
             _allEnemies = null;
             // Reading the property forces the reload at once, so a load error shows up here.
-            Enemie[] l = AllEnemies;
+            _ = AllEnemies;
         }
 
         /// <summary>
