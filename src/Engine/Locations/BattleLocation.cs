@@ -95,8 +95,7 @@ namespace WelsaLia.Engine.Locations
 				// Creates the player's entry for this location at level 1 on first display, which
 				// the level and isCompleted accessors rely on.
 				if (CurrentGame.player.BattleLocationsLevels.IndexOf(new BattleLocationInfo { LocationID = ID }) == -1) CurrentGame.player.BattleLocationsLevels.Add(new BattleLocationInfo { LocationID = ID, CurrentLevel = 1 });
-				long Lvl = CurrentGame.player.GetLevelInBattleLocation(ID);
-				return string.Format("{0} ({1} {2})", base.Name, Lvl, Translator.PhraseFromID(53));
+				return string.Format("{0} ({1} {2})", base.Name, CurrentGame.player.GetLevelInBattleLocation(ID), Translator.PhraseFromID(53));
 			}
 
 		}
