@@ -46,18 +46,18 @@ namespace WelsaLia.Engine
         public override int MaxCount { get { return 1; } }
         public Weapon() { }
         //this will be weapon for warrior
-        internal Weapon(int id, long price, double dmg, byte cc, double interv)
+        internal Weapon(int id, long price, double damage, byte criticalChance, double interval)
         {
             _id = id;
             Price = price;
-            Damage = dmg;
-            CriticalChance = cc;
-            Interval = interv;
+            Damage = damage;
+            CriticalChance = criticalChance;
+            Interval = interval;
             WeaponClass = GameClasses.Warrior;
         }
         //this will be weapon for mages and shooters
-        internal Weapon(int id, long price, double dmg, byte cc, double interv, int tag, bool IsMage)
-            : this(id, price, dmg, cc, interv)
+        internal Weapon(int id, long price, double damage, byte criticalChance, double interval, int tag, bool IsMage)
+            : this(id, price, damage, criticalChance, interval)
         {
             WeaponClass = IsMage ? GameClasses.Wizard : GameClasses.Shooter;
             if (IsMage) ManaCount = tag;
