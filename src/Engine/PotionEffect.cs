@@ -82,9 +82,9 @@ namespace WelsaLia.Engine
         #region Public
 
         /// <summary>
-        /// Removing before adding keeps at most one effect per ID on the target, since equality is
-        /// by ID; the re-added instance replaces an active one of the same kind, which is
-        /// deactivated first so its timer stops.
+        /// Keeps at most one effect per ID on the target, since equality is by ID: an active one of
+        /// the same kind is deactivated first, which stops its timer and takes it off the target,
+        /// and this instance is added in its place.
         /// </summary>
         public void Activate(BattleObject Target, double Duration, double Power)
         {
@@ -93,7 +93,6 @@ namespace WelsaLia.Engine
             
             int active = Target.Effects.IndexOf(this);
             if (active >= 0) Target.Effects[active].Deactivate();
-            Target.Effects.Remove(this);
             Target.Effects.Add(this);
 
             _target = Target;
