@@ -45,13 +45,11 @@ namespace WelsaLia.Engine
         {
             get
             {
-                // A new Random per read; quick repeated reads can pick the same phrase.
-                Random R = new Random();
                 if (Phrases != null && Phrases.Length > 0)
                 {
                     // Next's upper bound is exclusive, so every phrase can be picked and none out
                     // of range.
-                    int ID = Phrases[R.Next(0, Phrases.Length)];
+                    int ID = Phrases[GameEngine.Generator.Next(0, Phrases.Length)];
                     // Phrases are formatted with the player's name.
                     return Translator.PhraseFromID(ID).Format(CurrentGame.player.Name);
                 }

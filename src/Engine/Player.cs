@@ -249,10 +249,8 @@ namespace WelsaLia.Engine
         /// </summary>
         public Player(string name, GameClasses playerClass)
         {
-            Random r = new Random();
-
             _name = name;
-            _money = r.Next(100, 201);
+            _money = GameEngine.Generator.Next(100, 201);
             _xp = 1;
             _level = 1;
             // The save path comes from the name, so two heroes with the same name share one file.
@@ -282,7 +280,7 @@ namespace WelsaLia.Engine
                 case GameClasses.Shooter:
                     classID = 300001;
                     // Only shooters get ammunition, 50 to 100 rounds.
-                    AddItem(GameItem.GetFromID(700000, r.Next(50, 101)));
+                    AddItem(GameItem.GetFromID(700000, GameEngine.Generator.Next(50, 101)));
                     break;
             }
 

@@ -18,7 +18,6 @@ namespace WelsaLia.Engine
         /// </summary>
         public void Get()
         {
-            Random rnd = new Random();
             CurrentGame.player.XP += BonusXP;
             CurrentGame.player.Money += BonusMoney;
             if (BonusItems == null) return;
@@ -26,7 +25,7 @@ namespace WelsaLia.Engine
             {
                 if (GameEngine.RND(req.Chance))
                 {
-                    int count = rnd.Next(req.MinCount, req.MaxCount + 1);
+                    int count = GameEngine.Generator.Next(req.MinCount, req.MaxCount + 1);
                     CurrentGame.player.XP += (count * req.BonusXP);
                     CurrentGame.player.AddItem(GameItem.GetFromID(req.ID, count));
                 }
